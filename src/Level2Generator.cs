@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Jumper;
 
 /// <summary>
 /// Endless track for the second mode. It keeps prespawnCount parts in a queue and recycles the
@@ -58,7 +59,7 @@ public class Level2Generator : MonoBehaviour
         PlayerPrefs.SetInt("is100MetersAch", 1);
         PlayerPrefs.Save();
         this.is100MetersAch = 1;
-        GameObject.FindGameObjectWithTag("PanelManager").GetComponent<CustomPanelManager>().UnlockAchievement("ACHIEVEMENT_ID_100_METERS");
+        GameObject.FindGameObjectWithTag("PanelManager").GetComponent<CustomPanelManager>().UnlockAchievement(GPGSIDs.achievement_100_meters_dash);
         GameObject.FindGameObjectWithTag("PanelManager").GetComponent<CustomPanelManager>().ShowAchievementsUI();
       }
       if (this.currentPartNum > 150 && this.is150MetersAch == 0)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Jumper;
 
 public class RagdollPart : MonoBehaviour{
 	public ZombieController mainScript;
@@ -39,7 +40,7 @@ public class RagdollPart : MonoBehaviour{
 						if (randDripNum == 14 && isBloodyMessAch==0) {
 							PlayerPrefs.SetInt ("isBloodyMessAch", 1);
 							PlayerPrefs.Save ();
-							GameObject.FindGameObjectWithTag ("PanelManager").GetComponent<CustomPanelManager> ().UnlockAchievement ("ACHIEVEMENT_BLOODY_MESS_ID");
+							GameObject.FindGameObjectWithTag ("PanelManager").GetComponent<CustomPanelManager> ().UnlockAchievement (GPGSIDs.achievement_bloody_mess);
 							GameObject.FindGameObjectWithTag ("PanelManager").GetComponent<CustomPanelManager> ().ShowAchievementsUI ();
 
 						}
@@ -84,7 +85,7 @@ public class RagdollPart : MonoBehaviour{
 			if (isNoHeadAch == 0) {
 				PlayerPrefs.SetInt ("isNoHeadAch", 1);
 				PlayerPrefs.Save ();
-				GameObject.FindGameObjectWithTag ("PanelManager").GetComponent<CustomPanelManager> ().UnlockAchievement ("ACHIEVEMENT_NO_HEAD_ID");
+				GameObject.FindGameObjectWithTag ("PanelManager").GetComponent<CustomPanelManager> ().UnlockAchievement (GPGSIDs.achievement_watch_your_head);
 				GameObject.FindGameObjectWithTag ("PanelManager").GetComponent<CustomPanelManager> ().ShowAchievementsUI ();
 				mainScript.showWatchHead = true;
 
