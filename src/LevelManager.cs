@@ -9,7 +9,6 @@ public class LevelManager : MonoBehaviour
   private void Awake()
   {
     this.isLvl2 = PlayerPrefs.GetInt("isMode2", 0);
-    this.isLvl2 = 1;
     if (this.isLvl2 != 0)
       return;
     // Locked mode: the button's normal tint is set to white and the button is disabled.
