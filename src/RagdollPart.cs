@@ -28,15 +28,19 @@ public class RagdollPart : MonoBehaviour{
 
 						RaycastHit hit;
 						Ray ray = new Ray (gameObject.transform.position, -1.0f * col.relativeVelocity);
-						Physics.Raycast (ray, out hit);
+						bool isHit = Physics.Raycast (ray, out hit);
 						mainScript.PlayHitSound ();
 						Debug.Log("relVel=" + col.relativeVelocity);
-						GameObject hitGib = TrashMan.spawn (mainScript.bloodSplatter, hit.point + hit.normal, Quaternion.identity);
-						TrashMan.despawnAfterDelay (hitGib, 2.0f);
+						if (isHit) {
+							GameObject hitGib = TrashMan.spawn (mainScript.bloodSplatter, hit.point + hit.normal, Quaternion.identity);
+							TrashMan.despawnAfterDelay (hitGib, 2.0f);
+						}
 						int j = -1;
 						// The integer max is exclusive, so this gives 6..14, and 14 comes up 1
 						// time in 9.
 						int randDripNum = Random.Range (6, 15);
+						// Another part may have saved the flag since Start.
+						isBloodyMessAch = PlayerPrefs.GetInt ("isBloodyMessAch", 0);
 						if (randDripNum == 14 && isBloodyMessAch==0) {
 							PlayerPrefs.SetInt ("isBloodyMessAch", 1);
 							PlayerPrefs.Save ();
@@ -76,10 +80,12 @@ public class RagdollPart : MonoBehaviour{
 			}
 		}
 		/// <summary>
-		/// Runs whenever this part is deactivated. Losing the head zeroes health, and other parts
-		/// cost 9 health and 9 max health.
+		/// Runs when this part itself is deactivated, not with its zombie or scene. Losing the head
+		/// zeroes health, and other parts cost 9 health and 9 max health.
 		/// </summary>
 		void OnDisable(){
+			if (gameObject.activeSelf)
+				return;
 			mainScript.PlayBonebrakeSound ();
 			if (gameObject.tag == "Head") {
 			if (isNoHeadAch == 0) {

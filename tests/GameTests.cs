@@ -168,6 +168,11 @@ public class GameTests {
 		Assert.All (drips, drip => Assert.Contains (Physics.surfaces, wall => Math.Abs (Vector3.Dot (drip.transform.position - wall.point, wall.normal) - 0.1f) < 1e-3));
 		Assert.Equal (1, Lines ("Social reports " + GPGSIDs.achievement_bloody_mess + " at 100"));
 		Assert.Equal (1, Lines ("Social shows the achievements UI"));
+		foreach (string part in new[] { "Head", "Pelvis" }) {
+			UnityEngine.Random.InitState (8);
+			Program.Hit (part, "StartSpawn", new Vector3 (8, 0, 0), new Vector3 (1, 0, 0));
+		}
+		Assert.Equal (1, Lines ("Social shows the achievements UI"));
 		Frame.Run (101);
 		Assert.False (splatter.activeSelf);
 	}
@@ -191,6 +196,10 @@ public class GameTests {
 
 	[Fact]
 	public void LosingTheHeadKillsAndReportsWatchYourHeadOnceOtherPartsCost9 () {
+		Play (1);
+		Find ("Zombie").SetActive (false);
+		Assert.Equal (new[] { 100f, 100f }, new[] { Zombie.health, Zombie.healthbar.value });
+		Assert.Equal (0, Lines ("Social reports") + Lines ("AudioSource plays BoneBrake"));
 		Play (1);
 		Find ("Pelvis").SetActive (false);
 		Assert.Equal (new[] { 91f, 91f, 91f }, new[] { Zombie.health, Zombie.maxHealth, Zombie.healthbar.value });
