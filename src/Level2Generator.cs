@@ -36,11 +36,11 @@ public class Level2Generator : MonoBehaviour
     for (int index = 0; index < this.prespawnCount; ++index)
     {
       if (index < 5)
-        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) index, 0.0f), Quaternion.identity);
-      else if (UnityEngine.Random.Range(0, this.blockDifficulty) != 0)
-        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) index, 0.0f), Quaternion.identity);
+        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * index, 0.0f), Quaternion.identity);
+      else if (Random.Range(0, this.blockDifficulty) != 0)
+        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * index, 0.0f), Quaternion.identity);
       else
-        this.currentPart = TrashMan.spawn(this.partsPrefabsDif1[UnityEngine.Random.Range(0, this.partsPrefabsDif1.Length)], this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) index, 0.0f), Quaternion.identity);
+        this.currentPart = TrashMan.spawn(this.partsPrefabsDif1[Random.Range(0, this.partsPrefabsDif1.Length)], this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * index, 0.0f), Quaternion.identity);
       this.queue.Enqueue(this.currentPart);
     }
   }
@@ -49,7 +49,7 @@ public class Level2Generator : MonoBehaviour
   {
     // This compares world y, not y relative to startSpawnPosition. With currentPartNum 0 it fires
     // below -11.6.
-    if ((double) this.pelvis.transform.position.y < (double) (this.currentPartNum + 2) * -(double) this.partDistance)
+    if (this.pelvis.transform.position.y < (this.currentPartNum + 2) * -this.partDistance)
     {
       TrashMan.despawn(this.queue.Dequeue());
       ++this.currentPartNum;
@@ -72,10 +72,10 @@ public class Level2Generator : MonoBehaviour
       }
       // The new part goes at index currentPartNum + prespawnCount - 1, just below the deepest
       // part. For example, it lands at index 30 after the first pass.
-      if (UnityEngine.Random.Range(0, this.blockDifficulty) != 0)
-        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) (this.currentPartNum + this.prespawnCount - 1), 0.0f), Quaternion.identity);
+      if (Random.Range(0, this.blockDifficulty) != 0)
+        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (this.currentPartNum + this.prespawnCount - 1), 0.0f), Quaternion.identity);
       else
-        this.currentPart = TrashMan.spawn(this.partsPrefabsDif1[UnityEngine.Random.Range(0, this.partsPrefabsDif1.Length)], this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) (this.currentPartNum + this.prespawnCount - 1), 0.0f), Quaternion.identity);
+        this.currentPart = TrashMan.spawn(this.partsPrefabsDif1[Random.Range(0, this.partsPrefabsDif1.Length)], this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (this.currentPartNum + this.prespawnCount - 1), 0.0f), Quaternion.identity);
       // Once blockDifficulty is 1 or 0, Range returns 0, so every later part comes from
       // partsPrefabsDif1.
       if (this.currentPartNum < 100)
@@ -90,6 +90,6 @@ public class Level2Generator : MonoBehaviour
       this.blocksToIncreaseSpeed *= 2;
       this.GetComponent<ZombieController>().IncreaseSpeed(1f);
     }
-    Debug.Log((object) this.currentPartNum);
+    Debug.Log(this.currentPartNum);
   }
 }

@@ -41,11 +41,11 @@ public class LevelGenerator : MonoBehaviour
       // Part i sits partDistance * i below startSpawnPosition. The first five parts are always
       // partPrefabDif0.
       if (index < 5)
-        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) index, 0.0f), Quaternion.identity);
-      else if (UnityEngine.Random.Range(0, this.blockDifficulty) != 0)
-        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) index, 0.0f), Quaternion.identity);
+        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * index, 0.0f), Quaternion.identity);
+      else if (Random.Range(0, this.blockDifficulty) != 0)
+        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * index, 0.0f), Quaternion.identity);
       else
-        this.currentPart = TrashMan.spawn(this.partsPrefabsDif1[UnityEngine.Random.Range(0, this.partsPrefabsDif1.Length)], this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) index, 0.0f), Quaternion.identity);
+        this.currentPart = TrashMan.spawn(this.partsPrefabsDif1[Random.Range(0, this.partsPrefabsDif1.Length)], this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * index, 0.0f), Quaternion.identity);
       this.queue.Enqueue(this.currentPart);
     }
   }
@@ -54,16 +54,16 @@ public class LevelGenerator : MonoBehaviour
   {
     // This uses world y. With currentPartNum 0 it fires below -11.6, and each pass moves it one
     // part further down.
-    if ((double) this.pelvis.transform.position.y < (double) (this.currentPartNum + 2) * -(double) this.partDistance)
+    if (this.pelvis.transform.position.y < (this.currentPartNum + 2) * -this.partDistance)
     {
       TrashMan.despawn(this.queue.Dequeue());
       ++this.currentPartNum;
       // With the default blockDifficulty of 3, about one new part in three comes from
       // partsPrefabsDif1.
-      if (UnityEngine.Random.Range(0, this.blockDifficulty) != 0)
-        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) (this.currentPartNum + this.prespawnCount - 1), 0.0f), Quaternion.identity);
+      if (Random.Range(0, this.blockDifficulty) != 0)
+        this.currentPart = TrashMan.spawn(this.partPrefabDif0, this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (this.currentPartNum + this.prespawnCount - 1), 0.0f), Quaternion.identity);
       else
-        this.currentPart = TrashMan.spawn(this.partsPrefabsDif1[UnityEngine.Random.Range(0, this.partsPrefabsDif1.Length)], this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (float) (this.currentPartNum + this.prespawnCount - 1), 0.0f), Quaternion.identity);
+        this.currentPart = TrashMan.spawn(this.partsPrefabsDif1[Random.Range(0, this.partsPrefabsDif1.Length)], this.startSpawnPosition.position - new Vector3(0.0f, this.partDistance * (this.currentPartNum + this.prespawnCount - 1), 0.0f), Quaternion.identity);
       // Unlocks the second mode. The flag is written and saved on every part passed from 70 on.
       if (this.currentPartNum >= 70)
       {
